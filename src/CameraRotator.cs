@@ -27,23 +27,23 @@ public class CameraRotator : MonoBehaviour {
 		{
 			case 1:
 				transform.Rotate(axis, -Speed*Time.deltaTime);
-				if(transform.rotation.eulerAngles.x < 360 - Angle)
+				if(transform.rotation.eulerAngles.z < 360 - Angle)
 				{
 					mode = 2;
 				}
 				break;
 			case 2:
 				transform.Rotate(axis, Speed*Time.deltaTime);
-				if(transform.rotation.eulerAngles.x < 180)
+				if(transform.rotation.eulerAngles.z < 180)
 				{
-					if(transform.rotation.eulerAngles.x > Angle)
+					if(transform.rotation.eulerAngles.z > Angle)
 					{
 						mode = 3;
 					}
 				}
 				break;
 			case 3:
-				if(transform.rotation.eulerAngles.x > 0 && transform.rotation.eulerAngles.x < 180)
+				if(transform.rotation.eulerAngles.z > 0 && transform.rotation.eulerAngles.z < 180)
 				{
 					transform.Rotate(axis, -Speed*Time.deltaTime);
 				}

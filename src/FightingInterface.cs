@@ -143,6 +143,9 @@ public class FightingInterface : MonoBehaviour {
 		magicRect = new Rect(Screen.width-defaultButtonSize*2,Screen.height - defaultButtonSize*1.75f -defaultButtonSize*1.75f - defaultButtonSize*1.75f - Interface.bannerRect.height,defaultButtonSize*1.5f,defaultButtonSize*1.5f);
 
 		jumpRect = new Rect(defaultButtonSize*0.5f,Screen.height - defaultButtonSize*2 - 10 - Interface.bannerRect.height,defaultButtonSize*1.5f,defaultButtonSize*1.5f);
+		backwardRect = new Rect(jumpRect.x + defaultButtonSize*1.75f,jumpRect.y,defaultButtonSize*1.5f,defaultButtonSize*1.5f);
+		forwardRect = new Rect(backwardRect.x + defaultButtonSize*1.75f,jumpRect.y,defaultButtonSize*1.5f,defaultButtonSize*1.5f);
+		blockRect = new Rect(magicRect.x,magicRect.y - defaultButtonSize*1.75f,defaultButtonSize*1.5f,defaultButtonSize*1.5f);
 	}
 	
 	// Update is called once per frame
@@ -360,7 +363,7 @@ public class FightingInterface : MonoBehaviour {
 			Fighters[0].DoSecondAttack();
 		}
 
-		if(BlockButton != null && GUI.Button(jumpRect, BlockButton, new GUIStyle()))
+		if(BlockButton != null && GUI.Button(blockRect, BlockButton, new GUIStyle()))
 		{
 			Fighters[0].DoBlock();
 		}
