@@ -22,7 +22,7 @@ public static class Interface {
 
 	public static float defaultButtonSizeY
 	{
-		get { return Mathf.Min(Screen.width, Screen.height)/8; }
+		get { return defaultButtonSizeX; }
 	}
 
 	public static Texture2D GetTexture(string name)
