@@ -83,6 +83,8 @@ public class SoundPlayer : MonoBehaviour {
 		{
 			if(forced)
 			{
+				if(!sounds.ContainsKey(name))
+					name = GetRandomSound(name);
 				Time.timeScale = 1f;
 				muteMusicMode = true;
 				muteMusic = sounds[name].length;

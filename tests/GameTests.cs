@@ -155,7 +155,7 @@ public class GameTests
 		for (int i = 0; i < 20; i++) SoundPlayer.PlaySound("attack");
 		Assert.Contains("play attack1", Debug.Lines);
 		Assert.Contains("play attack2", Debug.Lines);
-		SoundPlayer.PlaySound("win", true);
+		SoundPlayer.PlaySound("attack", true);
 		Game.Command("25");
 		Assert.True(music.mute);
 		Game.Command("10");
