@@ -81,10 +81,12 @@ public class SoundPlayer : MonoBehaviour {
 	{
 		if(Enabled)
 		{
+			if(!sounds.ContainsKey(name))
+			{
+				name = GetRandomSound(name);
+			}
 			if(forced)
 			{
-				if(!sounds.ContainsKey(name))
-					name = GetRandomSound(name);
 				Time.timeScale = 1f;
 				muteMusicMode = true;
 				muteMusic = sounds[name].length;
@@ -92,10 +94,6 @@ public class SoundPlayer : MonoBehaviour {
 			}
 			try
 			{
-				if(!sounds.ContainsKey(name))
-				{
-					name = GetRandomSound(name);
-				}
 				AudioSource.PlayClipAtPoint(sounds[name], Vector3.zero);
 			}
 			catch(UnityException e)
