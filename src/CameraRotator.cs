@@ -21,7 +21,7 @@ public class CameraRotator : MonoBehaviour {
 	{	
 		if(!enable) return;
 
-		Vector3 axis = new Vector3(0,0,1);
+		Vector3 axis = Vector3.forward;
 
 		switch(mode)
 		{

@@ -39,7 +39,7 @@ public class SteeringWheel : MonoBehaviour {
 			Angle = Mathf.Lerp(Angle, 0, Time.smoothDeltaTime);
 		}
 		
-		Direction = new Vector2(0,0);
+		Direction = Vector2.zero;
 	}
 	
 	void OnGUI()
