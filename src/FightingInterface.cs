@@ -423,8 +423,8 @@ public class FightingInterface : MonoBehaviour {
 	
 	void DrawHealth()
 	{
-		float leftHealth = Fighters[0].Health <= 0 ? 0 : (float)Fighters[0].Health/(float)Fighters[0].MaxHealth;
-		float rightHealth = Fighters[1].Health <= 0 ? 0 : (float)Fighters[1].Health/(float)Fighters[1].MaxHealth;
+		float leftHealth = Fighters[0].Health <= 0 ? 0 : (float)Fighters[0].Health/Fighters[0].MaxHealth;
+		float rightHealth = Fighters[1].Health <= 0 ? 0 : (float)Fighters[1].Health/Fighters[1].MaxHealth;
 		
 		realLeftHealthRect.width = leftHealthRect.width * leftHealth;
 		realRightHealthRect.width = rightHealthRect.width * rightHealth;
